@@ -181,6 +181,7 @@ public class GameController : MonoBehaviour {
 			
 			
 			InitRoad();
+			MEInst.Instance.InitAfterPlayerSpawn();
 		}
 		else
 		{

@@ -49,7 +49,8 @@ public class LoadingABJump : MonoBehaviour {
 	}
     public void downTo ()
     {
-        iTween.MoveAdd(this.gameObject, iTween.Hash("y", -20, "time", 0.6f, "easetype", iTween.EaseType.easeInCubic));
+        // G lands last and starts the spin.
+        iTween.MoveAdd(this.gameObject, iTween.Hash("y", -20, "time", 0.6f, "easetype", iTween.EaseType.easeInCubic, "oncomplete", transform.name == "Image_LoadingG" ? "RotateOneRound" : ""));
     }
     /// <summary>
     /// Repeats a hop after a 2 s delay.

@@ -143,6 +143,11 @@ public class iTweenWithFunction : MonoBehaviour {
 			isCanStunt = true;
 		}
 		
+		// A spin succeeds when a marker of its direction is open while it runs.
+		if((Ring && GameController.Instance.okR) || (Ling && GameController.Instance.okL) || (Fing && GameController.Instance.okF) || (Bing && GameController.Instance.okB)){
+			isSuccess = true;
+		}
+		
 		if(Input.GetKeyDown(KeyCode.D)){
 			DoStunt(0);
 		}

@@ -1,0 +1,36 @@
+// Stand-in for the DarkTonic MasterAudio sound library: keeps which sounds play and which playlist runs,
+// and prints what starts. PersistentAudioSettings keeps the music and sound volumes in PlayerPrefs (1 until set).
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DarkTonic.MasterAudio
+{
+	public class MasterAudio
+	{
+		public static List<string> Playing = new List<string>();
+		public static string Playlist;
+
+		public static void PlaySound(string sound, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
+		{
+			Playing.Add(sound);
+			Engine.Print("sound: " + sound);
+		}
+
+		public static void StopAllOfSound(string sound) { Playing.RemoveAll(s => s == sound); }
+
+		public static void StartPlaylist(string playlist)
+		{
+			Playlist = playlist;
+			Engine.Print("playlist: " + playlist);
+		}
+	}
+}
+
+/// <summary>The same MasterAudio for the scripts that name it without its namespace.</summary>
+public class MasterAudio : DarkTonic.MasterAudio.MasterAudio { }
+
+public static class PersistentAudioSettings
+{
+	public static float MusicVolume { get { return PlayerPrefs.GetFloat("MusicVolume", 1); } set { PlayerPrefs.SetFloat("MusicVolume", value); } }
+	public static float MixerVolume { get { return PlayerPrefs.GetFloat("MixerVolume", 1); } set { PlayerPrefs.SetFloat("MixerVolume", value); } }
+}
