@@ -78,9 +78,8 @@ public static class Host
 				t.position = new Vector3(Number(w[2]), Number(w[3]), w.Length > 4 ? Number(w[4]) : t.position.z);
 				break;
 			case "show":
-				foreach (GameObject root in Engine.SceneObjects().Where(g => g.transform.parent == null).ToList())
-					if (w.Length == 1 || root.name == w[1]) Show(root, 0);
-				if (w.Length > 1 && w[1].Contains("/")) Show(Find(w[1]), 0);
+				if (w.Length > 1) Show(Find(w[1]), 0);
+				else foreach (GameObject root in Engine.SceneObjects().Where(g => g.transform.parent == null).ToList()) Show(root, 0);
 				break;
 			case "prefs":
 				foreach (var p in PlayerPrefs.All())
@@ -118,8 +117,11 @@ public static class Host
 		if (text != null) line += " \"" + text.text + "\"";
 		Image image = go.GetComponent<Image>();
 		if (image != null)
-			line += " [image" + (image.enabled ? "" : " off") + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "")
-				+ (image.color.a < 1 ? " alpha=" + image.color.a.ToString("0.##", CultureInfo.InvariantCulture) : "") + (image.color.r < 1 ? " grey" : "") + "]";
+		{
+			string state = (image.enabled ? "" : " off") + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "")
+				+ (image.color.a < 1 ? " alpha=" + image.color.a.ToString("0.##", CultureInfo.InvariantCulture) : "") + (image.color.r < 1 ? " grey" : "");
+			if (state != "") line += " [image" + state + "]";
+		}
 		if (go.transform is RectTransform rt && (rt.sizeDelta.x != 100 || rt.sizeDelta.y != 100))
 			line += " size=" + rt.sizeDelta.x.ToString("0.#", CultureInfo.InvariantCulture) + "x" + rt.sizeDelta.y.ToString("0.#", CultureInfo.InvariantCulture);
 		Button button = go.GetComponent<Button>();

@@ -54,7 +54,21 @@ namespace UnityEngine
 		public GameObject(string name) : this(name, false) { Engine.roots.Add(this); }
 		internal GameObject(string name, bool rect) { this.name = name; Attach(rect ? new RectTransform() : new Transform()); }
 
-		internal Component Attach(Component c) { c.gameObjectValue = this; components.Add(c); return c; }
+		internal Component Attach(Component c)
+		{
+			c.gameObjectValue = this;
+			components.Add(c);
+			// As Unity's serializer does, public arrays, lists, strings and [Serializable] fields start empty, not null.
+			foreach (FieldInfo f in Prefabs.Fields(c.GetType()).Where(f => f.IsPublic && f.GetValue(c) == null))
+			{
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(c, "");
+				else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+				else if (typeof(IList).IsAssignableFrom(t) || (t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
+					f.SetValue(c, Activator.CreateInstance(t, true));
+			}
+			return c;
+		}
 		public bool activeSelf { get { return activeSelfValue; } }
 		public bool activeInHierarchy { get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool InScene { get { return !destroyed && !transform.root.gameObject.isAsset; } }

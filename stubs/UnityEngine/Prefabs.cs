@@ -130,9 +130,8 @@ namespace UnityEngine
 					type = v.GetProperty("type").GetString(),
 					method = v.GetProperty("method").GetString()
 				};
-				Type argType = Engine.FindMethod(TypeByName(call.type), call.method)?.GetParameters().Select(x => x.ParameterType).FirstOrDefault()
-					?? throw new Exception(call.type + " has no method " + call.method);
-				if (v.TryGetProperty("arg", out JsonElement arg)) call.arg = Value(arg, argType, root);
+				MethodInfo m = Engine.FindMethod(TypeByName(call.type), call.method) ?? throw new Exception(call.type + " has no method " + call.method);
+				if (v.TryGetProperty("arg", out JsonElement arg)) call.arg = Value(arg, m.GetParameters()[0].ParameterType, root);
 				return call;
 			}
 			object o = Activator.CreateInstance(type, true);
