@@ -277,7 +277,7 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(CopyValue(item, map));
 				return copy;
 			}
-			if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly && !(value is string))
+			if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().Assembly != typeof(object).Assembly && !(value is string))
 			{
 				object copy = Activator.CreateInstance(value.GetType(), true);
 				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

@@ -64,7 +64,7 @@ namespace UnityEngine
 				Type t = f.FieldType;
 				if (t == typeof(string)) f.SetValue(c, "");
 				else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-				else if (typeof(IList).IsAssignableFrom(t) || (t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
+				else if (typeof(IList).IsAssignableFrom(t) || (t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
 					f.SetValue(c, Activator.CreateInstance(t, true));
 			}
 			return c;

@@ -1,0 +1,36 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+/// <summary>Runs the host the way a player does: a new program on a scene, commands typed on its input.</summary>
+public class Player
+{
+	public readonly string Prefs = Path.Combine(Path.GetTempPath(), "truck-prefs-" + Guid.NewGuid().ToString("N") + ".json");
+	public string Output = "";
+
+	public string Play(string commands, string scene = "Default", string proxy = null)
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll") + " " + scene)
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
+		};
+		start.Environment["PLAYERPREFS_FILE"] = Prefs;
+		if (proxy != null) start.Environment["http_proxy"] = proxy;
+		using (Process p = Process.Start(start))
+		{
+			p.StandardInput.Write(string.Join("\n", commands.Split(';').Select(c => c.Trim())) + "\n");
+			p.StandardInput.Close();
+			Output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+		}
+		return Output;
+	}
+
+	/// <summary>The output from the last line with this command on.</summary>
+	public string After(string command)
+	{
+		int at = Output.LastIndexOf("> " + command, StringComparison.Ordinal);
+		return at < 0 ? "" : Output.Substring(at);
+	}
+}
