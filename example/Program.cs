@@ -115,10 +115,11 @@ public static class Host
 		if (go.transform.localScale.x < 0.01f) line += " (hidden)";
 		Text text = go.GetComponent<Text>();
 		if (text != null) line += " \"" + text.text + "\"";
-		Image image = go.GetComponent<Image>();
+		Graphic image = go.GetComponents<Graphic>().FirstOrDefault(g => !(g is Text));
 		if (image != null)
 		{
-			string state = (image.enabled ? "" : " off") + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "")
+			float fill = image is Image filled ? filled.fillAmount : 1;
+			string state = (image.enabled ? "" : " off") + (fill < 1 ? " fill=" + fill.ToString("0.00", CultureInfo.InvariantCulture) : "")
 				+ (image.color.a < 1 ? " alpha=" + image.color.a.ToString("0.##", CultureInfo.InvariantCulture) : "") + (image.color.r < 1 ? " grey" : "");
 			if (state != "") line += " [image" + state + "]";
 		}
@@ -126,6 +127,16 @@ public static class Host
 			line += " size=" + rt.sizeDelta.x.ToString("0.#", CultureInfo.InvariantCulture) + "x" + rt.sizeDelta.y.ToString("0.#", CultureInfo.InvariantCulture);
 		Button button = go.GetComponent<Button>();
 		if (button != null) line += button.interactable ? " [button]" : " [button off]";
+		Rigidbody2D body = go.GetComponent<Rigidbody2D>();
+		if (body != null && go.tag == "Player")
+			line += string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}) angle={2:0} velocity=({3:0.##}, {4:0.##}) spin={5:0.##}",
+				go.transform.position.x, go.transform.position.y, go.transform.eulerAngles.z, body.velocity.x, body.velocity.y, body.angularVelocity);
+		foreach (WheelJoint2D joint in go.GetComponents<WheelJoint2D>())
+			line += string.Format(CultureInfo.InvariantCulture, " motor={0:0}/{1:0}", joint.motor.motorSpeed, joint.motor.maxMotorTorque);
+		ParticleSystem particles = go.GetComponent<ParticleSystem>();
+		if (particles != null && particles.isPlaying) line += " (playing)";
+		AudioSource audio = go.GetComponent<AudioSource>();
+		if (audio != null) line += string.Format(CultureInfo.InvariantCulture, " pitch={0:0.##}", audio.pitch);
 		Engine.Print(line);
 		foreach (Transform child in go.transform)
 			if (child.gameObject.activeSelf) Show(child.gameObject, depth + 1);

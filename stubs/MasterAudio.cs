@@ -10,8 +10,14 @@ namespace DarkTonic.MasterAudio
 		public static List<string> Playing = new List<string>();
 		public static string Playlist;
 
+		static Dictionary<string, int> lastFrame = new Dictionary<string, int>();
+
+		/// <summary>Plays a sound; one played again on every frame goes on and is printed once.</summary>
 		public static void PlaySound(string sound, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
 		{
+			bool goesOn = Playing.Contains(sound) && lastFrame[sound] >= Time.frameCount - 1;
+			lastFrame[sound] = Time.frameCount;
+			if (goesOn) return;
 			Playing.Add(sound);
 			Engine.Print("sound: " + sound);
 		}
