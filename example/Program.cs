@@ -127,10 +127,14 @@ public static class Host
 			line += " size=" + rt.sizeDelta.x.ToString("0.#", CultureInfo.InvariantCulture) + "x" + rt.sizeDelta.y.ToString("0.#", CultureInfo.InvariantCulture);
 		Button button = go.GetComponent<Button>();
 		if (button != null) line += button.interactable ? " [button]" : " [button off]";
+		if (go.GetComponent<Collider2D>() != null || go.GetComponent<Rigidbody2D>() != null)
+			line += string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##})", go.transform.position.x, go.transform.position.y);
+		Vector3 angles = go.transform.localEulerAngles;
+		if (go.transform.localRotation.w < 0.99999f && go.transform.localRotation.w > -0.99999f)
+			line += string.Format(CultureInfo.InvariantCulture, " rot=({0:0}, {1:0}, {2:0})", angles.x, angles.y, angles.z);
 		Rigidbody2D body = go.GetComponent<Rigidbody2D>();
 		if (body != null && go.tag == "Player")
-			line += string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}) angle={2:0} velocity=({3:0.##}, {4:0.##}) spin={5:0.##}",
-				go.transform.position.x, go.transform.position.y, go.transform.eulerAngles.z, body.velocity.x, body.velocity.y, body.angularVelocity);
+			line += string.Format(CultureInfo.InvariantCulture, " velocity=({0:0.##}, {1:0.##}) spin={2:0.##}", body.velocity.x, body.velocity.y, body.angularVelocity);
 		foreach (WheelJoint2D joint in go.GetComponents<WheelJoint2D>())
 			line += string.Format(CultureInfo.InvariantCulture, " motor={0:0}/{1:0}", joint.motor.motorSpeed, joint.motor.maxMotorTorque);
 		ParticleSystem particles = go.GetComponent<ParticleSystem>();
