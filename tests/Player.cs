@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 /// <summary>Runs the host the way a player does: a new program on a scene, commands typed on its input.</summary>
 public class Player
@@ -26,6 +28,17 @@ public class Player
 		}
 		return Output;
 	}
+
+	/// <summary>Changes saved values, after a first start has seeded the save.</summary>
+	public void Save(params object[] pairs)
+	{
+		if (!File.Exists(Prefs)) Play("wait 0.1");
+		JsonObject save = JsonNode.Parse(File.ReadAllText(Prefs)).AsObject();
+		for (int i = 0; i < pairs.Length; i += 2) save[(string)pairs[i]] = JsonValue.Create(pairs[i + 1]);
+		File.WriteAllText(Prefs, save.ToJsonString());
+	}
+
+	public static int Count(string text, string what) { return Regex.Matches(text, Regex.Escape(what)).Count; }
 
 	/// <summary>The output from the last line with this command on.</summary>
 	public string After(string command)
