@@ -78,7 +78,7 @@ public static class Host
 				t.position = new Vector3(Number(w[2]), Number(w[3]), w.Length > 4 ? Number(w[4]) : t.position.z);
 				break;
 			case "show":
-				if (w.Length > 1) Show(Find(w[1]), 0);
+				if (w.Length > 1) Show(Find(string.Join(" ", w.Skip(1))), 0);
 				else foreach (GameObject root in Engine.SceneObjects().Where(g => g.transform.parent == null).ToList()) Show(root, 0);
 				break;
 			case "prefs":
