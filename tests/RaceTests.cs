@@ -204,3 +204,21 @@ public class RaceTests
 		Assert.Equal(1, Player.Count(player.After("show"), "Canvas_GameUI(Clone)"));
 	}
 }
+
+public class DecorationTests
+{
+	[Fact]
+	public void DecorationsTurnWhereTheirViewsPutThem()
+	{
+		var player = new Player();
+		player.Play("wait 4; press Button_Nitro; wait 0.5; show", "Level3");
+		foreach (string turned in new[] { "Image_Arrow rot=(0, 0,", "ItemObj(Clone) #Item at (150, 3) rot=(0,", "Mark rot=(0, 0,", "RotateObj1 rot=(0, 0,", "RotateX rot=(0, 0,", "510 rot=(0,", "NOSBar #NOSBar (playing)" })
+			Assert.Contains(turned, player.Output);
+		Assert.Equal(20, Player.Count(player.Output, "Scenery\n"));
+		Assert.DoesNotContain("Rock", player.Output);
+		player.Play("wait 3; show Image_Light; click Button_Play; wait 6; show TruckShowPlane(Clone)");
+		Assert.Contains("Image_Light rot=(0, 0,", player.Output);
+		Assert.Contains("TruckShowPlane(Clone) rot=(0,", player.Output);
+		Assert.Contains("Spot rot=(", player.Output);
+	}
+}
