@@ -78,4 +78,20 @@ public class InProcessTests
 		Host.Run("wait 0.1");
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<MEInst>(), m => m.inited && m != piece && Math.Abs(m.transform.position.x - (at.x + width)) < 0.01f);
 	}
+
+	[Fact]
+	public void ATruckOnItsHeadForOverEightTenthsOfASecondIsTurnedBack()
+	{
+		Start("Level4");
+		Host.Run("wait 3.5");
+		GameObject truck = GameObject.FindGameObjectWithTag("Player");
+		truck.transform.rotation = Quaternion.Euler(0, 0, 180);
+		Host.Run("contact head PartsRoad1(Clone) enter");
+		for (int i = 0; i < 40; i++) { Host.Run("contact head PartsRoad1(Clone) stay"); Host.Run("wait 0.02"); }
+		Assert.Equal(0, truck.GetComponent<Rigidbody2D>().angularVelocity);
+		Host.Run("contact head PartsRoad1(Clone) stay");
+		Host.Run("wait 0.02");
+		Assert.InRange(Math.Abs(truck.GetComponent<Rigidbody2D>().angularVelocity), 30, 36);
+		Assert.Equal(0, BodyOnCollision.Instance.TurnOverTime);
+	}
 }
