@@ -51,6 +51,7 @@ public static class Unibiller
 	public static void CompletePurchase(Unibill.PurchasableItem item)
 	{
 		purchases[item.Id] = GetPurchaseCount(item) + 1;
+		Engine.Print("billing: " + item.Id + " paid");
 		onPurchaseCompleteEvent?.Invoke(new Unibill.PurchaseEvent { PurchasedItem = item });
 	}
 
