@@ -32,11 +32,11 @@ public static class Host
 		string[] words = (hash >= 0 ? line.Substring(0, hash) : line).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
 		Engine.Print("> " + string.Join(" ", words));
-		try { Execute(words, line); }
+		try { Execute(words); }
 		catch (Exception e) { Engine.Print("error: " + e.Message); }
 	}
 
-	static void Execute(string[] w, string line)
+	static void Execute(string[] w)
 	{
 		switch (w[0])
 		{
@@ -64,7 +64,7 @@ public static class Host
 				Touch(TouchPhase.Ended, to);
 				break;
 			case "type":
-				Find(w[1]).GetComponent<Text>().text = w.Length > 2 ? line.Substring(line.IndexOf(w[1], line.IndexOf("type") + 4) + w[1].Length).Trim() : "";
+				Find(w[1]).GetComponent<Text>().text = string.Join(" ", w.Skip(2));
 				break;
 			case "contact":
 			case "trigger":

@@ -102,7 +102,6 @@ namespace UnityEngine
 			if (!c.owner) return false;
 			if (c.waiting is AsyncOperation op && !op.isDone) return true;
 			if (c.waiting is WaitForSeconds && Time.time < c.resumeAt) return true;
-			if (c.waiting is WWW www && !www.isDone) return true;
 			try
 			{
 				if (!c.routine.MoveNext()) return false;

@@ -63,13 +63,12 @@ namespace UnityEngine
 			if (e.TryGetProperty("position", out JsonElement p)) go.transform.localPosition = (Vector3)Value(p, typeof(Vector3), root);
 			if (e.TryGetProperty("rotation", out JsonElement r)) go.transform.localRotation = Quaternion.Euler((Vector3)Value(r, typeof(Vector3), root));
 			if (e.TryGetProperty("scale", out JsonElement sc)) go.transform.localScale = (Vector3)Value(sc, typeof(Vector3), root);
-			GameObject prefabRoot = root;
 			foreach (JsonElement spec in specs)
 			{
 				Type t = TypeByName(typeOf(spec));
 				Component comp = t == typeof(RectTransform) ? go.transform : go.Attach((Component)Activator.CreateInstance(t, true));
 				if (spec.ValueKind == JsonValueKind.Object)
-					pending.Add(() => SetFields(comp, spec, prefabRoot));
+					pending.Add(() => SetFields(comp, spec, root));
 			}
 			if (e.TryGetProperty("children", out JsonElement children))
 				foreach (JsonElement child in children.EnumerateArray())

@@ -163,7 +163,6 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public int size { get { return bytes.Length; } }
-		public bool isDone { get { return true; } }
 
 		public WWW(string url)
 		{
