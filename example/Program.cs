@@ -127,7 +127,7 @@ public static class Host
 			line += " size=" + rt.sizeDelta.x.ToString("0.#", CultureInfo.InvariantCulture) + "x" + rt.sizeDelta.y.ToString("0.#", CultureInfo.InvariantCulture);
 		Button button = go.GetComponent<Button>();
 		if (button != null) line += button.interactable ? " [button]" : " [button off]";
-		if (go.GetComponent<Collider2D>() != null || go.GetComponent<Rigidbody2D>() != null)
+		if (go.GetComponent<Collider2D>() != null || go.GetComponent<Rigidbody2D>() != null || go.GetComponent<Camera>() != null)
 			line += string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##})", go.transform.position.x, go.transform.position.y);
 		Vector3 angles = go.transform.localEulerAngles;
 		if (go.transform.localRotation.w < 0.99999f && go.transform.localRotation.w > -0.99999f)

@@ -55,7 +55,7 @@ public class RaceTests
 	public void ButtonsAndKeysSetTheMotorsFromTheTrucksDataAndNitroDrains()
 	{
 		var player = new Player();
-		player.Play(Race + Land + "wait 0.1; show T0(Clone); press Button_Back; wait 0.1; show T0(Clone); release Button_Back; press Button_Nitro; wait 0.5; show T0(Clone); show Image_Nitro; release Button_Nitro; wait 0.1; show T0(Clone); key DownArrow down; wait 0.1; show T0(Clone); key DownArrow up; key Space down; wait 3.2; show T0(Clone); show Image_Nitro; key Space up; " + Fly + "press Button_Left; wait 0.1; show T0(Clone)", "Level3");
+		player.Play(Race + Land + "wait 0.1; show T0(Clone); press Button_Back; wait 0.1; show T0(Clone); release Button_Back; press Button_Nitro; wait 0.5; show T0(Clone); show Image_Nitro; release Button_Nitro; wait 0.1; show T0(Clone); key DownArrow down; wait 0.1; show T0(Clone); key DownArrow up; key Space down; wait 3.2; show T0(Clone); show Image_Nitro; key Space up; " + Fly + "press Button_Left; wait 0.1; show T0(Clone); show Main Camera", "Level3");
 		string[] shows = player.Output.Split("> show");
 		Assert.Contains("motor=-1800/800 motor=-1800/800", shows[1]);
 		Assert.Contains("motor=1800/800", shows[2]);
@@ -69,6 +69,7 @@ public class RaceTests
 		Assert.Contains("motor=-1800/800", shows[7]);
 		Assert.Contains("Image_Nitro [image fill=0.00]", shows[8]);
 		Assert.Contains("spin=1 ", shows[9]);
+		Assert.Contains("Main Camera #MainCamera at (16, 7)", shows[10]);
 	}
 
 	[Fact]
