@@ -13,7 +13,7 @@ public class ResultTests
 		var player = new Player();
 		player.Play(Race + "trigger body Item1/ItemObj(Clone) enter; trigger body Finish enter; wait 1; show Main Camera; wait 6.5;  " + Watch + "show; prefs; click Button_Next; wait 7; show", "Level3");
 		Assert.Contains("sound: Win", player.Output);
-		Assert.Contains("Main Camera #MainCamera rot=", player.Output);
+		Assert.Matches(@"Main Camera #MainCamera at \([^)]*\) rot=", player.Output);
 		foreach (string shown in new[] { "Value \"1/3\"", "Value \"3/3\"", "Value \"x0\"", "Label \"TIME\"\n    Value \"00:0" })
 			Assert.Contains(shown, player.Output);
 		int at = player.Output.IndexOf("> show\n");
