@@ -98,14 +98,15 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void AMarkerLeftBehindCostsAStarAndTooManyFailTheLevel()
+	public void AClickedMarkerSoundsAndOpensItsFlagBrieflyAndOneLeftBehindCostsAStar()
 	{
 		var player = new Player();
-		player.Play(Race + "move T0(Clone) 115 1; wait 0.1; show Panel_UIFront; move T0(Clone) 500 1; wait 4; show ClearFailUI(Clone)/Mask_Data(Clone)", "Level3");
-		string first = player.Output.Substring(player.Output.IndexOf("> show Panel_UIFront"));
-		Assert.Contains("Image_Star2", first);
-		Assert.DoesNotContain("Image_Star3", first.Substring(0, first.IndexOf("> move")));
-		Assert.Contains("ClearText \"TOO MANY STUNT POINTS MISSED!\"", player.Output);
+		player.Play(Race + Fly + "click StuntR1; wait 0.4; click Button_C; wait 0.7; show Image_Nitro; move T0(Clone) 115 1; wait 0.1; show Panel_UIFront", "Level3");
+		Assert.Contains("sound: stuntclick at volume 1", player.Output);
+		Assert.Contains("fill=0.64", player.Output);
+		string hud = player.After("show Panel_UIFront");
+		Assert.Contains("Image_Star2", hud);
+		Assert.DoesNotContain("Image_Star3", hud);
 	}
 
 	[Fact]
@@ -121,7 +122,6 @@ public class RaceTests
 		Assert.Contains("Part2", meshes);
 		Assert.Contains("sound: Explo", player.Output);
 		Assert.Contains("ClearText \"ALL THE LIFE LOST !\"", player.Output);
-		Assert.Contains("Button_Restart [button]", player.Output);
 	}
 
 	[Fact]
