@@ -22,10 +22,10 @@ public class StuntPointCtrl : MonoBehaviour
 
     void Update()
     {
-        // Once the truck is more than 10 units past this marker it counts as a missed stunt.
+        // Once the truck is more than 10 units past this marker it is removed; unclicked, it counts as a missed stunt.
         if (TruckController.Instance.transform.position.x - transform.position.x > 10)
         {
-            BodyOnCollision.Instance.FailOne();
+            if (!isClick) BodyOnCollision.Instance.FailOne();
             Debug.Log(name);
             Debug.Log(transform.position);
             Destroy(gameObject);
@@ -33,10 +33,11 @@ public class StuntPointCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens each selected flag for 0.3 s; a click while a flag is already open does not extend it.
+    /// Marks the stunt done and opens each selected flag for 0.3 s; a click while a flag is already open does not extend it.
     /// </summary>
     public void Log()
     {
+        isClick = true;
         GameController.Instance.PlaySE("stuntclick");
         Debug.Log("dostunt");
         if (R)

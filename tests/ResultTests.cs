@@ -8,13 +8,13 @@ public class ResultTests
 	static readonly string Watch = string.Concat(Enumerable.Repeat("wait 0.2; show Mask_Data(Clone); ", 40));
 
 	[Fact]
-	public void ClearingALevelStoresItsStarsOpensTheNextLevelCountsThePanelsAndNextLoadsIt()
+	public void DrivingPastTheClickedMarkersToTheFinishStoresItsStarsOpensTheNextLevelCountsThePanelsAndNextLoadsIt()
 	{
 		var player = new Player();
-		player.Play(Race + "trigger body Item1/ItemObj(Clone) enter; trigger body Finish enter; wait 1; show Main Camera; wait 6.5;  " + Watch + "show; prefs; click Button_Next; wait 7; show", "Level3");
+		player.Play(Race + "trigger body Item1/ItemObj(Clone) enter; click StuntR1; move T0(Clone) 200 1; wait 0.1; click StuntL2; move T0(Clone) 350 1; wait 0.1; click StuntF3; move T0(Clone) 600 1; wait 0.1; trigger body Finish enter; wait 1; show Main Camera; wait 6.5;  " + Watch + "show; prefs; click Button_Next; wait 7; show", "Level3");
 		Assert.Contains("sound: Win", player.Output);
 		Assert.Matches(@"Main Camera #MainCamera at \([^)]*\) rot=", player.Output);
-		foreach (string shown in new[] { "Value \"1/3\"", "Value \"3/3\"", "Value \"x0\"", "Label \"TIME\"\n    Value \"00:0" })
+		foreach (string shown in new[] { "Value \"1/3\"", "Label \"STUNTS\"\n    Value \"3/3\"", "Value \"x0\"", "Label \"TIME\"\n    Value \"00:0" })
 			Assert.Contains(shown, player.Output);
 		int at = player.Output.IndexOf("> show\n");
 		string end = player.Output.Substring(at, player.Output.IndexOf("> prefs") - at);
