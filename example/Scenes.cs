@@ -12,6 +12,7 @@ public static class Scenes
 		if (direct || scene.StartsWith("Time")) new GameObject("RoadCtrl").AddComponent<RoadCtrl>();
 		if (direct) Object.Instantiate(Resources.Load("T0"), new Vector3(0, 1, 0), Quaternion.identity);
 		if (scene.StartsWith("Level")) Object.Instantiate(Resources.Load(scene), Vector3.zero, Quaternion.identity);
+		if (scene == "ExtraLevel") Object.Instantiate(Resources.Load("m8-e1"), Vector3.zero, Quaternion.identity);
 		if (direct || scene == "Default") Object.Instantiate(Resources.Load("GameController"));
 	}
 }

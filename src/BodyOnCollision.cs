@@ -28,10 +28,11 @@ public class BodyOnCollision : MonoBehaviour {
 
 	/// <summary>
 	/// A missed marker. Each entry of the level's failCount is the most misses that still keep that
-	/// star, so [0, 2, 4] keeps 3 stars with no miss and fails the level at the fifth miss.
+	/// star, so [0, 2, 4] keeps 3 stars with no miss and fails the level at the fifth miss. Misses are
+	/// counted in story mode only: the challenge HUD has no stars.
 	/// </summary>
 	public void FailOne(){
-		if(GameUIScript.Instance.GameClear || GameUIScript.Instance.GameFailed){
+		if(GameController.Instance.GameMode != 1 || GameUIScript.Instance.GameClear || GameUIScript.Instance.GameFailed){
 			return;
 		}
 		CurrentEffectFailed++;

@@ -77,6 +77,29 @@ public class InProcessTests
 		Host.Run("move T0(Clone) " + (at.x + 2) + " 1");
 		Host.Run("wait 0.1");
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<MEInst>(), m => m.inited && m != piece && Math.Abs(m.transform.position.x - (at.x + width)) < 0.01f);
+		Host.Run("move T0(Clone) 500 1");
+		Host.Run("wait 1");
+		Assert.DoesNotContain("error", output.ToString());
+		Assert.All(UnityEngine.Object.FindObjectOfType<RoadCtrl>().loadedRoad, road => Assert.True(road.transform.FindChild("End").position.x >= 500));
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<MEInst>(), m => m.transform.FindChild("End").position.x > 500);
+	}
+
+	[Fact]
+	public void AChallengeSpinOverAClickedMarkerAddsFiveSecondsAndAPassedMarkerCostsNothing()
+	{
+		Start("ExtraLevel");
+		foreach (string command in new[] { "wait 3.5", "contact RF m8-e1(Clone) exit", "contact RB m8-e1(Clone) exit", "move T0(Clone) 20 3", "wait 0.2" }) Host.Run(command);
+		StuntPointCtrl marker = UnityEngine.Object.FindObjectOfType<StuntPointCtrl>();
+		float time = GameUIScript.Instance.PlayerTimeNum;
+		Host.Run("click " + marker.name);
+		Host.Run("click Button_" + (marker.R ? "C" : marker.L ? "A" : marker.F ? "D" : "B"));
+		Host.Run("wait 0.7");
+		Assert.InRange(GameUIScript.Instance.PlayerTimeNum - time, 4, 5);
+		Host.Run("move T0(Clone) 300 1");
+		Host.Run("wait 0.5");
+		Assert.False(marker);
+		Assert.DoesNotContain("error", output.ToString());
+		Assert.False(GameUIScript.Instance.GameFailed);
 	}
 
 	[Fact]

@@ -17,7 +17,7 @@ public class RaceTests
 		player.Play("wait 1; show", "ExtraLevel");
 		Assert.Contains("Canvas_GameUIChallenge(Clone)", player.Output);
 		Assert.Contains("T0(Clone) #Player", player.Output);
-		Assert.Equal(25, Player.Count(player.Output, "#Road at"));
+		Assert.Equal(26, Player.Count(player.Output, "#Road at"));
 	}
 
 	[Fact]
