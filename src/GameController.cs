@@ -1549,6 +1549,8 @@ public class GameController : MonoBehaviour {
 				
 			Instantiate(Resources.Load<GameObject>("TruckShowPlane"), v-new Vector3(0,1,0), Quaternion.identity);
 			UILevelStatus();
+			GameObject.Find("TruckStar").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerStar") + "";
+			GameObject.Find("TruckItem").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerItem") + "";
 			ChangeTruckStatusOfUI();
 			
 			GameObject.Find("Button_TruckOK").GetComponent<Button>().interactable = true;

@@ -193,12 +193,14 @@ public class RaceTests
 	public void PauseFreezesTheRaceContinueResumesAndThePauseMenuLoadsItsTarget()
 	{
 		var player = new Player();
+		player.Save("PlayerStar", 4);
 		player.Play("wait 1; click Button_Pause; wait 0.1; show Canvas_GameUI(Clone); wait 2.4; click Button_Pause; wait 2; show PauseUI(Clone); show Text_Time; click Button_Continue; wait 1.6; show Text_Time; click Button_Pause; wait 0.6; click Button_Garage; wait 7; show", "Level3");
 		Assert.DoesNotContain("PauseUI", player.Output.Substring(0, player.Output.IndexOf("> wait 2.4")));
 		Assert.Contains("\nPauseUI(Clone)\n  PauseUIScale", player.Output);
 		Assert.Contains("Text_Time \"00:00\"", player.Output);
 		Assert.Contains("Text_Time \"00:01\"", player.After("show Text_Time"));
 		Assert.Contains("Canvas_Truck(Clone)", player.After("show"));
+		Assert.Contains("TruckStar \"4\"", player.After("show"));
 		Assert.DoesNotContain("Canvas_GameUI", player.After("show"));
 		player.Play("wait 4; click Button_Pause; wait 0.6; click Button_Restart; wait 7; show", "Level3");
 		Assert.Contains("log: 15", player.Output);

@@ -63,6 +63,7 @@ public class ResultTests
 		player.Save("ChallengeMode", 0);
 		player.Play("wait 3; click Button_Challenge; wait 6; show; click Button_TruckOK; wait 6; move T0(Clone) 300 1; wait 1; show; wait 20; show Canvas_GameUIChallenge(Clone)");
 		Assert.Contains("Canvas_TruckC(Clone)", player.Output);
+		Assert.DoesNotContain("ShopScreen", player.Output);
 		string road = player.Output.Substring(player.Output.IndexOf("> move"));
 		var pieces = Regex.Matches(road, @"\n(ChallengeRoad\d|l|r)\(Clone\) #Road at \((-?[\d.]+)").Select(m => double.Parse(m.Groups[2].Value)).ToList();
 		Assert.Equal(5, pieces.Count);
