@@ -1,5 +1,6 @@
 // Stand-in for the DarkTonic MasterAudio sound library: keeps which sounds play and which playlist runs,
-// and prints what starts. PersistentAudioSettings keeps the music and sound volumes in PlayerPrefs (1 until set).
+// and prints what starts, marked silent when it plays at volume 0 (sounds at MixerVolume, music at MusicVolume).
+// PersistentAudioSettings keeps the music and sound volumes in PlayerPrefs (1 until set).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,7 +20,7 @@ namespace DarkTonic.MasterAudio
 			lastFrame[sound] = Time.frameCount;
 			if (goesOn) return;
 			Playing.Add(sound);
-			Engine.Print("sound: " + sound);
+			Engine.Print("sound: " + sound + (PersistentAudioSettings.MixerVolume * volumePercentage == 0 ? " (silent)" : ""));
 		}
 
 		public static void StopAllOfSound(string sound) { Playing.RemoveAll(s => s == sound); }
@@ -27,7 +28,7 @@ namespace DarkTonic.MasterAudio
 		public static void StartPlaylist(string playlist)
 		{
 			Playlist = playlist;
-			Engine.Print("playlist: " + playlist);
+			Engine.Print("playlist: " + playlist + (PersistentAudioSettings.MusicVolume == 0 ? " (silent)" : ""));
 		}
 	}
 }

@@ -43,12 +43,15 @@ public class MenuTests
 		Assert.Contains("Button_BGM [button]", player.After("show Image_SettingWindow"));
 		Assert.DoesNotContain("Image_Setting", player.After("show"));
 		player.Play(Menu + "click Button_Setting; wait 1; show Image_SettingWindow");
+		Assert.Contains("playlist: Cover (silent)", player.Output);
 		Assert.Contains("Button_BGM [button]", player.Output);
 		Assert.Contains("Button_SE [image alpha=0] [button]", player.Output);
 		player.Play(Menu + "click Button_Setting; wait 1; click Button_BGM; click Button_SE; show Image_SettingWindow; prefs");
 		Assert.Contains("Button_BGM [image alpha=0] [button]", player.Output);
 		Assert.Contains("MusicVolume = 1\n", player.Output);
 		Assert.Contains("MixerVolume = 0\n", player.Output);
+		player.Play(Menu + "click Button_Challenge");
+		Assert.Contains("sound: Erro (silent)", player.Output);
 	}
 
 	[Fact]
