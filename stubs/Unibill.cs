@@ -55,5 +55,12 @@ public static class Unibiller
 		onPurchaseCompleteEvent?.Invoke(new Unibill.PurchaseEvent { PurchasedItem = item });
 	}
 
+	/// <summary>Drops the subscribers and purchases, as a new start of the program does.</summary>
+	internal static void Reset()
+	{
+		onBillerReady = null; onTransactionsRestored = null; onPurchaseCancelled = null; onPurchaseFailed = null; onPurchaseCompleteEvent = null;
+		purchases.Clear();
+	}
+
 	public static int GetPurchaseCount(Unibill.PurchasableItem item) { return purchases.TryGetValue(item.Id, out int n) ? n : 0; }
 }

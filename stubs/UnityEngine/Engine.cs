@@ -295,6 +295,7 @@ namespace UnityEngine
 			Input.Clear();
 			PlayerPrefs.Reload();
 			Resources.Unload();
+			Unibiller.Reset();
 		}
 	}
 }
