@@ -1,5 +1,5 @@
-// Stand-in for the DarkTonic MasterAudio sound library: keeps which sounds play and which playlist runs,
-// and prints what starts, marked silent when it plays at volume 0 (sounds at MixerVolume, music at MusicVolume).
+// Stand-in for the DarkTonic MasterAudio sound library: keeps which sounds play, and prints what starts,
+// marked silent when it plays at volume 0 (sounds at MixerVolume, music at MusicVolume).
 // PersistentAudioSettings keeps the music and sound volumes in PlayerPrefs (1 until set).
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,7 +9,6 @@ namespace DarkTonic.MasterAudio
 	public class MasterAudio
 	{
 		public static List<string> Playing = new List<string>();
-		public static string Playlist;
 
 		static Dictionary<string, int> lastFrame = new Dictionary<string, int>();
 
@@ -27,7 +26,6 @@ namespace DarkTonic.MasterAudio
 
 		public static void StartPlaylist(string playlist)
 		{
-			Playlist = playlist;
 			Engine.Print("playlist: " + playlist + (PersistentAudioSettings.MusicVolume == 0 ? " (silent)" : ""));
 		}
 	}

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Unibill
 {
-	public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
+	public enum UnibillState { SUCCESS }
 
 	public class PurchasableItem
 	{
@@ -55,10 +55,10 @@ public static class Unibiller
 		onPurchaseCompleteEvent?.Invoke(new Unibill.PurchaseEvent { PurchasedItem = item });
 	}
 
-	/// <summary>Drops the subscribers and purchases, as a new start of the program does.</summary>
+	/// <summary>Drops the subscribers to its answers and the purchases, as a new start of the program does.</summary>
 	internal static void Reset()
 	{
-		onBillerReady = null; onTransactionsRestored = null; onPurchaseCancelled = null; onPurchaseFailed = null; onPurchaseCompleteEvent = null;
+		onBillerReady = null; onPurchaseFailed = null; onPurchaseCompleteEvent = null;
 		purchases.Clear();
 	}
 

@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static Camera main { get { GameObject go = GameObject.FindGameObjectWithTag("MainCamera"); return go ? go.GetComponent<Camera>() : null; } }
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
 	public class Canvas : Behaviour
 	{
@@ -30,10 +30,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
-		public Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Vector2 mainTextureOffset;
-		public void SetColor(string property, Color color) { colors[property] = color; }
-		public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
+		public void SetColor(string property, Color color) { }
+		public void SetTextureOffset(string property, Vector2 offset) { }
 	}
 
 	public class Renderer : Component
@@ -55,8 +53,7 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		public int combined;
-		public void CombineMeshes(CombineInstance[] parts) { combined = parts.Length; }
+		public void CombineMeshes(CombineInstance[] parts) { }
 	}
 
 	public struct CombineInstance
@@ -76,17 +73,12 @@ namespace UnityEngine
 		public static void Combine(GameObject root) { }
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 	public enum ForceMode2D { Force, Impulse }
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1;
-		public Vector3 velocity;
-		public void AddExplosionForce(float force, Vector3 position, float radius, float upwards, ForceMode mode)
-		{
-			velocity += (transform.position - position + Vector3.up * upwards).normalized * (force / mass);
-		}
+		public void AddExplosionForce(float force, Vector3 position, float radius, float upwards, ForceMode mode) { }
 	}
 
 	public class BoxCollider : Component { }
@@ -106,10 +98,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider2D : Behaviour
-	{
-		public bool isTrigger;
-	}
+	public class Collider2D : Behaviour { }
 
 	public class Collision2D
 	{
@@ -125,7 +114,7 @@ namespace UnityEngine
 
 	public struct JointSuspension2D
 	{
-		public float frequency, dampingRatio, angle;
+		public float frequency;
 	}
 
 	public class WheelJoint2D : Behaviour
@@ -197,10 +186,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-	}
+	public class Sprite : Object { }
 }
 
 namespace UnityEngine.UI

@@ -73,7 +73,6 @@ namespace UnityEngine
 				DestroyNow(d.Key);
 			}
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += Time.unscaledDeltaTime;
 			Input.EndFrame();
 		}
 
@@ -291,7 +290,7 @@ namespace UnityEngine
 		{
 			roots.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); pendingStart.Clear();
 			pendingLoad = null;
-			Time.time = Time.unscaledTime = 0; Time.timeScale = 1; Time.frameCount = 0;
+			Time.time = 0; Time.timeScale = 1; Time.frameCount = 0;
 			Input.Clear();
 			PlayerPrefs.Reload();
 			Resources.Unload();

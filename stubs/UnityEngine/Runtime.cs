@@ -14,7 +14,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float timeScale { get; set; } = 1;
@@ -22,8 +21,8 @@ namespace UnityEngine
 		public const float fixedDeltaTime = 0.02f;
 	}
 
-	public enum KeyCode { None, Space, UpArrow, DownArrow, RightArrow, LeftArrow, A, D, W, Z, Alpha4 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Space, DownArrow, RightArrow, LeftArrow, A, D, W, Z, Alpha4 }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
@@ -34,20 +33,19 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static HashSet<KeyCode> pendingDown = new HashSet<KeyCode>(), pendingUp = new HashSet<KeyCode>();
 		static Touch[] pendingTouches = new Touch[0];
 		public static Touch[] touches { get; private set; } = new Touch[0];
 		public static int touchCount { get { return touches.Length; } }
 		public static Vector3 acceleration { get { return Vector3.zero; } }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
 		/// <summary>The host's key command: the key goes down or up before the next frame.</summary>
 		public static void SetKey(KeyCode key, bool isDown)
 		{
-			if (isDown) { held.Add(key); pendingDown.Add(key); } else { held.Remove(key); pendingUp.Add(key); }
+			if (isDown) pendingDown.Add(key); else pendingUp.Add(key);
 		}
 		/// <summary>The host's touches for the next frame.</summary>
 		public static void SetTouches(params Touch[] next) { pendingTouches = next; }
@@ -58,14 +56,13 @@ namespace UnityEngine
 			pendingDown = new HashSet<KeyCode>(); pendingUp = new HashSet<KeyCode>(); pendingTouches = new Touch[0];
 		}
 		internal static void EndFrame() { down.Clear(); up.Clear(); touches = new Touch[0]; }
-		internal static void Clear() { held.Clear(); BeginFrame(); EndFrame(); }
+		internal static void Clear() { BeginFrame(); EndFrame(); }
 	}
 
 	public static class Screen
 	{
 		public static int width { get; private set; } = 1280;
-		public static int height { get; private set; } = 768;
-		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+		public static void SetResolution(int w, int h, bool fullscreen) { width = w; }
 	}
 
 	public static class Debug
@@ -148,7 +145,7 @@ namespace UnityEngine
 			{
 				var texture = new Texture2D(0, 0, TextureFormat.ARGB32, false) { name = Path.GetFileName(name) };
 				texture.Read(File.ReadAllBytes(file + ".png"));
-				asset = type == typeof(Sprite) ? new Sprite { name = texture.name, texture = texture } : (Object)texture;
+				asset = type == typeof(Sprite) ? new Sprite { name = texture.name } : (Object)texture;
 			}
 			else if (File.Exists(file + ".wav")) asset = new AudioClip { name = Path.GetFileName(name) };
 			return loaded[key] = asset;
