@@ -9,6 +9,9 @@ public class AdmobAd
 
 	public static AdmobAd Instance() { return instance ?? (instance = new AdmobAd()); }
 
+	/// <summary>No ad is loaded after a new start of the program.</summary>
+	internal static void Reset() { instance = null; }
+
 	public void Init(string adUnitId) { adUnit = adUnitId; }
 
 	public void LoadInterstitialAd(bool show)

@@ -24,6 +24,9 @@ namespace DarkTonic.MasterAudio
 
 		public static void StopAllOfSound(string sound) { Playing.RemoveAll(s => s == sound); }
 
+		/// <summary>Nothing plays after a new start of the program.</summary>
+		internal static void Reset() { Playing.Clear(); lastFrame.Clear(); }
+
 		public static void StartPlaylist(string playlist)
 		{
 			Engine.Print("playlist: " + playlist + (PersistentAudioSettings.MusicVolume == 0 ? " (silent)" : ""));

@@ -295,6 +295,8 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Resources.Unload();
 			Unibiller.Reset();
+			DarkTonic.MasterAudio.MasterAudio.Reset();
+			AdmobAd.Reset();
 		}
 	}
 }
