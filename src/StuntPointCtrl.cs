@@ -22,8 +22,8 @@ public class StuntPointCtrl : MonoBehaviour
 
     void Update()
     {
-        // Once the truck is more than 10 units past this marker it is removed; unclicked, it counts as a missed stunt.
-        if (TruckController.Instance.transform.position.x - transform.position.x > 10)
+        // Once the truck is more than 10 units past this marker, and a flag it opened has closed, it is removed; unclicked, it counts as a missed stunt.
+        if (TruckController.Instance.transform.position.x - transform.position.x > 10 && !IsInvoking("Over"))
         {
             if (!isClick) BodyOnCollision.Instance.FailOne();
             Debug.Log(name);

@@ -101,9 +101,10 @@ public class RaceTests
 	public void AClickedMarkerSoundsOpensItsFlagBrieflyAndIsDoneWhileOneLeftBehindUnclickedCostsAStar()
 	{
 		var player = new Player();
-		player.Play(Race + Fly + "click StuntR1; wait 0.4; click Button_C; wait 0.7; show Image_Nitro; move T0(Clone) 115 1; wait 0.1; show Panel_UIFront; move T0(Clone) 265 1; wait 0.1; show Panel_UIFront", "Level3");
+		player.Play(Race + Fly + "click StuntR1; wait 0.4; click Button_C; wait 0.7; show Image_Nitro; click StuntR1; move T0(Clone) 115 3; wait 0.4; click Button_C; wait 0.7; show Image_Nitro; move T0(Clone) 115 1; wait 0.1; show Panel_UIFront; move T0(Clone) 265 1; wait 0.1; show Panel_UIFront", "Level3");
 		Assert.Contains("sound: stuntclick at volume 1", player.Output);
 		Assert.Contains("fill=0.64", player.Output);
+		Assert.Contains("fill=0.72", player.Output.Split("> show Image_Nitro")[2]);
 		Assert.Contains("Image_Star3", player.Output.Split("> show Panel_UIFront")[1]);
 		string hud = player.After("show Panel_UIFront");
 		Assert.Contains("Image_Star2", hud);

@@ -155,6 +155,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.routine == routine); }
 		public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = method, at = Time.time + time }); }
+		public bool IsInvoking(string method) { return Engine.invokes.Exists(i => i.owner == this && i.method == method); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
