@@ -86,12 +86,12 @@ public class HouseAd : MonoBehaviour {
         }else{
             CurrentShowings.Add(www.url,true);
         }
+        currentFile = www.url;
 
-	    bannerimg = new Texture2D (300,250,TextureFormat.ARGB32,false);
+	    if (bannerimg == null) bannerimg = new Texture2D (300,250,TextureFormat.ARGB32,false);
 		yield return www;
 		www.LoadImageIntoTexture (bannerimg);
 		image.texture = bannerimg;
-        currentFile = www.url;
 
 		trans.sizeDelta = new Vector2(
 			image.texture.width * Scaler,
@@ -127,6 +127,7 @@ public class HouseAd : MonoBehaviour {
     IEnumerator loadnewbanner()
     {
         yield return new WaitForSeconds(5);
+        CurrentShowings[currentFile] = false;
         StartCoroutine(loadbanner());
     }
 }
