@@ -45,11 +45,16 @@ public class RoadInst : MonoBehaviour
     }
     public void CreatScene()
     {
+        RoadInst last = null;
         for (int i = 0; i < 10; i++)
         {
             int instNum = GameController.Instance.GetNowSceneData().roads[Random.Range(0, GameController.Instance.GetNowSceneData().roads.Length)];
             GameObject go = Instantiate(Resources.Load<GameObject>("PartsRoad" + instNum), new Vector3(0, 0, Resources.Load<GameObject>("PartsRoad" + instNum).transform.localPosition.z),
                  Resources.Load<GameObject>("PartsRoad" + instNum).transform.localRotation) as GameObject;
+            // Pieces go under RoadRoot, and each after the first is snapped onto the previous one's endPoint.
+            go.transform.parent = root.transform;
+            if (last != null) go.GetComponent<RoadInst>().FixRoadToPoint(last.endPoint);
+            last = go.GetComponent<RoadInst>();
         }
     }
 
