@@ -861,9 +861,9 @@ public class GameController : MonoBehaviour {
 		else if (Instance.GameMode == 2)
 		{
 			Instance.NextUIName = "Canvas_GameUIChallenge";
-			// Random.Range with ints excludes the upper bound, so this picks scene 1 or 2.
-			// RestartLevel and PauseToRestartF use (1, 4), which picks 1 to 3.
-			Instance.nowChalenge = UnityEngine.Random.Range(1, 3);
+			// Random.Range with ints excludes the upper bound, so this picks scene 1 to 3, as
+			// RestartLevel and PauseToRestartF do.
+			Instance.nowChalenge = UnityEngine.Random.Range(1, 4);
 			StartCoroutine(OnLoadLevel("Time" + Instance.nowChalenge, b));
 			PlayerPrefs.SetInt("challengeoldtruck",Instance.TruckNum);
 		}
@@ -1249,12 +1249,14 @@ public class GameController : MonoBehaviour {
 			GamePrefabsMaterial.shader = Shader.Find("Diffuse");
 			StartObjMaterial1.shader = Shader.Find("Diffuse");
 			StartObjMaterial2.shader = Shader.Find("Diffuse");
+			StartObjMaterial3.shader = Shader.Find("Diffuse");
 		}
 		else
 		{
 			GamePrefabsMaterial.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
 			StartObjMaterial1.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
 			StartObjMaterial2.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
+			StartObjMaterial3.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
 		}
 
 		Debug.Log(f);
@@ -1518,12 +1520,14 @@ public class GameController : MonoBehaviour {
 			GamePrefabsMaterial.shader = Shader.Find("Diffuse");
 			StartObjMaterial1.shader = Shader.Find("Diffuse");
 			StartObjMaterial2.shader = Shader.Find("Diffuse");
+			StartObjMaterial3.shader = Shader.Find("Diffuse");
 		}
 		else
 		{
 			GamePrefabsMaterial.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
 			StartObjMaterial1.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
 			StartObjMaterial2.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
+			StartObjMaterial3.shader = Shader.Find("Mobile/Unlit (Supports Lightmap)");
 		}
 
 		if (Instance.UINum == 12)
