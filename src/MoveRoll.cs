@@ -21,7 +21,7 @@ public class MoveRoll : MonoBehaviour {
 		GetComponent<Renderer>().material.SetTextureOffset("_MainTex",new Vector2(nowoffset,0));
 		nowoffset -= speed*Time.deltaTime;
 		
-		if(nowoffset > 1){
+		if(Mathf.Abs(nowoffset) > 1){
 			nowoffset = 0;
 		}
 		

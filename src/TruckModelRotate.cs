@@ -18,6 +18,7 @@ public class TruckModelRotate : MonoBehaviour {
 	void Start () {
 		oldx=transform.position.x;
 		ShiftState = new Vector2 [2];
+		ShiftState[0] = new Vector2(transform.position.x, transform.position.y);
 	}
 	
 	// Update is called once per frame
