@@ -19,7 +19,7 @@ public class GameController : MonoBehaviour {
 
 	public int TruckNum;
 	public int TruckNumMax;
-	public GameObject g;
+	public GameObject PreviewTruck;
 
 
 	public int LevelNum;
@@ -59,7 +59,7 @@ public class GameController : MonoBehaviour {
 		// Integer division: 31 / 5 = 6.
 		LevelPageMax = LevelNumMax / LevelEachNum;
 		LevelPage = 0;
-		g = null;
+		PreviewTruck = null;
 		TruckNum = 0;
 		TruckNumMax = 4;
 
@@ -176,10 +176,6 @@ public class GameController : MonoBehaviour {
 
 			
 			
-			int XX = UnityEngine.Random.Range(1, 4);
-			int SS = UnityEngine.Random.Range(5*(XX - 1), 5*XX);
-			
-			
 			InitRoad();
 			MEInst.Instance.InitAfterPlayerSpawn();
 		}
@@ -198,10 +194,6 @@ public class GameController : MonoBehaviour {
 			
 			TruckNum = int.Parse(GameObject.FindGameObjectWithTag("Player").name.Substring(1, 1));
 
-			// Only the first digit after the prefix is used here. Example: "Level12" takes '1',
-			// and 1 % 3 + 1 gives 2. XX and SS are computed but not read afterwards.
-			int XX = int.Parse(Application.loadedLevelName.Substring(5, 1)) % 3 + 1;
-			int SS = UnityEngine.Random.Range(5*(XX - 1), 5*XX);
 			InitRoad();
 		}
 		
@@ -276,39 +268,39 @@ public class GameController : MonoBehaviour {
 			// Each visible row sits 34 units below the previous one, measured from the prefab's
 			// own local position. The offset comes from the row index, so skipped rows leave gaps
 			// in the list.
-			GameObject data = Instantiate(Resources.Load<GameObject>("Text_Name"), Resources.Load<GameObject>("Text_Name").transform.localPosition- new Vector3(0,34*(i-1),0), Quaternion.identity) as GameObject;
-			data.transform.SetParent(GameObject.Find("Panel_RankData").transform, false);
-			data.GetComponent<Text>().text = GetNameInData(i);
+			GameObject nameText = Instantiate(Resources.Load<GameObject>("Text_Name"), Resources.Load<GameObject>("Text_Name").transform.localPosition- new Vector3(0,34*(i-1),0), Quaternion.identity) as GameObject;
+			nameText.transform.SetParent(GameObject.Find("Panel_RankData").transform, false);
+			nameText.GetComponent<Text>().text = GetNameInData(i);
 
 
-			GameObject data2 = Instantiate(Resources.Load<GameObject>("Text_Score"), Resources.Load<GameObject>("Text_Score").transform.localPosition- new Vector3(0,34*(i-1),0), Quaternion.identity) as GameObject;
-			data2.transform.SetParent(GameObject.Find("Panel_RankData").transform, false);
-			data2.GetComponent<Text>().text = GetScoreInData(i);
+			GameObject scoreText = Instantiate(Resources.Load<GameObject>("Text_Score"), Resources.Load<GameObject>("Text_Score").transform.localPosition- new Vector3(0,34*(i-1),0), Quaternion.identity) as GameObject;
+			scoreText.transform.SetParent(GameObject.Find("Panel_RankData").transform, false);
+			scoreText.GetComponent<Text>().text = GetScoreInData(i);
 
 
-			GameObject data3 = Instantiate(Resources.Load<GameObject>("Text_Time"), Resources.Load<GameObject>("Text_Time").transform.localPosition- new Vector3(0,34*(i-1),0), Quaternion.identity) as GameObject;
-			data3.transform.SetParent(GameObject.Find("Panel_RankData").transform, false);
+			GameObject timeText = Instantiate(Resources.Load<GameObject>("Text_Time"), Resources.Load<GameObject>("Text_Time").transform.localPosition- new Vector3(0,34*(i-1),0), Quaternion.identity) as GameObject;
+			timeText.transform.SetParent(GameObject.Find("Panel_RankData").transform, false);
 
 			if (min < 10)
 			{
 				if (sec < 10)
 				{
-					data3.GetComponent<Text>().text = "0"+min.ToString("0")+":0"+sec.ToString("0");
+					timeText.GetComponent<Text>().text = "0"+min.ToString("0")+":0"+sec.ToString("0");
 				}
 				else
 				{
-					data3.GetComponent<Text>().text = "0"+min.ToString("0")+":"+sec.ToString("0");
+					timeText.GetComponent<Text>().text = "0"+min.ToString("0")+":"+sec.ToString("0");
 				}
 			}
 			else
 			{
 				if (sec < 10)
 				{
-					data3.GetComponent<Text>().text = min.ToString("0")+":0"+sec.ToString("0");
+					timeText.GetComponent<Text>().text = min.ToString("0")+":0"+sec.ToString("0");
 				}
 				else
 				{
-					data3.GetComponent<Text>().text = min.ToString("0")+":"+sec.ToString("0");
+					timeText.GetComponent<Text>().text = min.ToString("0")+":"+sec.ToString("0");
 				}
 			}
 			
@@ -323,22 +315,22 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	private string GetNameInData(int n)
 	{
-		string temp = null;
-		char temp2;
+		string playerName = null;
+		char c;
 
-		string dsss = PlayerPrefs.GetString("S" + n);
+		string row = PlayerPrefs.GetString("S" + n);
 
-		for (int i = 0; i < dsss.Length; i++)
+		for (int i = 0; i < row.Length; i++)
 		{
-			temp2 = dsss[i];
-			if (temp2 == ' ')
+			c = row[i];
+			if (c == ' ')
 			{
 				break;
 			}
-			temp += temp2;
+			playerName += c;
 		}
 
-		return temp;
+		return playerName;
 	}
 
 	/// <summary>
@@ -353,25 +345,25 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	public string GetScoreInData(int n)
 	{
-		string temp = null;
-		char temp2;
+		string score = null;
+		char c;
 	
-		string dsss = PlayerPrefs.GetString("S"+n);
+		string row = PlayerPrefs.GetString("S"+n);
 	
-		for (int i = 0; i < dsss.Length; i++)
+		for (int i = 0; i < row.Length; i++)
 		{
-			temp2 = dsss[i];
+			c = row[i];
 			if (startGetScore)
 			{
-				temp += temp2;
+				score += c;
 			}
-			if (temp2 == ' ')
+			if (c == ' ')
 			{
 				startGetScore = true;
 			}
 		}
 		startGetScore = false;
-		return temp;
+		return score;
 	}
 
 	/// <summary>
@@ -414,8 +406,8 @@ public class GameController : MonoBehaviour {
 		GameObject.Find("Panel_UIFront").SetActive(false);
 		if (Instance.GameMode == 1)
 		{
-			GameObject temp = Instantiate(Resources.Load<GameObject>("ClearFailUI"), Resources.Load<GameObject>("ClearFailUI").transform.localPosition, Quaternion.identity) as GameObject;
-			temp.transform.SetParent(GameObject.Find(Instance.NextUIName + "(Clone)").transform, false);
+			GameObject failUI = Instantiate(Resources.Load<GameObject>("ClearFailUI"), Resources.Load<GameObject>("ClearFailUI").transform.localPosition, Quaternion.identity) as GameObject;
+			failUI.transform.SetParent(GameObject.Find(Instance.NextUIName + "(Clone)").transform, false);
 			
 			GameObject.Find("PlayerItem").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerItem") + "";
 			GameObject.Find("PlayerStar").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerStar") + "";
@@ -426,14 +418,14 @@ public class GameController : MonoBehaviour {
 		}
 		else if (Instance.GameMode == 2)
 		{
-			GameObject temp = Instantiate(Resources.Load<GameObject>("ClearFailUIC"), Resources.Load<GameObject>("ClearFailUIC").transform.localPosition, Quaternion.identity) as GameObject;
-			temp.transform.SetParent(GameObject.Find(Instance.NextUIName + "(Clone)").transform, false);
+			GameObject failUI = Instantiate(Resources.Load<GameObject>("ClearFailUIC"), Resources.Load<GameObject>("ClearFailUIC").transform.localPosition, Quaternion.identity) as GameObject;
+			failUI.transform.SetParent(GameObject.Find(Instance.NextUIName + "(Clone)").transform, false);
 
-			GameObject temp2 = Instantiate(Resources.Load<GameObject>("Mask_Data"), Resources.Load<GameObject>("Mask_Data").transform.localPosition, Quaternion.identity) as GameObject;
-			temp2.transform.SetParent(GameObject.Find("ClearFailUIC(Clone)").transform, false);
+			GameObject mask = Instantiate(Resources.Load<GameObject>("Mask_Data"), Resources.Load<GameObject>("Mask_Data").transform.localPosition, Quaternion.identity) as GameObject;
+			mask.transform.SetParent(GameObject.Find("ClearFailUIC(Clone)").transform, false);
 
-			GameObject temp3 = Instantiate(Resources.Load<GameObject>("Image_ClearScore"), Resources.Load<GameObject>("Image_ClearScore").transform.localPosition, Quaternion.identity) as GameObject;
-			temp3.transform.SetParent(GameObject.Find("Mask_Data(Clone)").transform, false);
+			GameObject scorePanel = Instantiate(Resources.Load<GameObject>("Image_ClearScore"), Resources.Load<GameObject>("Image_ClearScore").transform.localPosition, Quaternion.identity) as GameObject;
+			scorePanel.transform.SetParent(GameObject.Find("Mask_Data(Clone)").transform, false);
 
 			MasterAudio.StopAllOfSound("Nos");
 		}
@@ -468,8 +460,8 @@ public class GameController : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(5f);
 		GameObject.Find("Panel_UIFront").SetActive(false);
-		GameObject temp = Instantiate(Resources.Load<GameObject>("ClearTrueUI"), Resources.Load<GameObject>("ClearTrueUI").transform.localPosition, Quaternion.identity) as GameObject;
-		temp.transform.SetParent(GameObject.Find(Instance.NextUIName+"(Clone)").transform, false);
+		GameObject clearUI = Instantiate(Resources.Load<GameObject>("ClearTrueUI"), Resources.Load<GameObject>("ClearTrueUI").transform.localPosition, Quaternion.identity) as GameObject;
+		clearUI.transform.SetParent(GameObject.Find(Instance.NextUIName+"(Clone)").transform, false);
 		
 		GameObject.Find("PlayerItem").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerItem")+"";
 		GameObject.Find("PlayerStar").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerStar")+"";
@@ -489,13 +481,13 @@ public class GameController : MonoBehaviour {
 			yield return new WaitForSeconds(0.6f);
 			if (i < BodyOnCollision.Instance.CurrentStar)
 			{
-				GameObject temp2 = Instantiate(Resources.Load<GameObject>("Image_WinStar"+(i+1)), Resources.Load<GameObject>("Image_WinStar"+(i+1)).transform.localPosition, Quaternion.identity) as GameObject;
-				temp2.transform.SetParent(GameObject.Find("ClearTrueUI(Clone)").transform, false);
+				GameObject star = Instantiate(Resources.Load<GameObject>("Image_WinStar"+(i+1)), Resources.Load<GameObject>("Image_WinStar"+(i+1)).transform.localPosition, Quaternion.identity) as GameObject;
+				star.transform.SetParent(GameObject.Find("ClearTrueUI(Clone)").transform, false);
 				
 				if (i + 1 > PlayerPrefs.GetInt("Level"+Instance.LevelNum+"Star"))
 				{
-					GameObject temp3 = Instantiate(Resources.Load<GameObject>("Image_WinStarMove"+(i+1)), Resources.Load<GameObject>("Image_WinStarMove"+(i+1)).transform.localPosition, Quaternion.identity) as GameObject;
-					temp3.transform.SetParent(GameObject.Find("ClearTrueUI(Clone)").transform, false);
+					GameObject starMove = Instantiate(Resources.Load<GameObject>("Image_WinStarMove"+(i+1)), Resources.Load<GameObject>("Image_WinStarMove"+(i+1)).transform.localPosition, Quaternion.identity) as GameObject;
+					starMove.transform.SetParent(GameObject.Find("ClearTrueUI(Clone)").transform, false);
 				}
 				
 				Instantiate(Resources.Load<GameObject>("WinStarParticles"+(i+1)),new Vector3(-1,0,0) +GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>().transform.position+Resources.Load<GameObject>("WinStarParticles"+(i+1)).transform.localPosition,Resources.Load<GameObject>("WinStarParticles"+(i+1)).transform.rotation);
@@ -507,12 +499,12 @@ public class GameController : MonoBehaviour {
 			}
 		}
 		
-		GameObject temp4 = Instantiate(Resources.Load<GameObject>("Mask_Data"), Resources.Load<GameObject>("Mask_Data").transform.localPosition, Quaternion.identity) as GameObject;
-		temp4.transform.SetParent(GameObject.Find("ClearTrueUI(Clone)").transform, false);
+		GameObject mask = Instantiate(Resources.Load<GameObject>("Mask_Data"), Resources.Load<GameObject>("Mask_Data").transform.localPosition, Quaternion.identity) as GameObject;
+		mask.transform.SetParent(GameObject.Find("ClearTrueUI(Clone)").transform, false);
 
 		yield return new WaitForSeconds(0.5f);
-		GameObject temp5 = Instantiate(Resources.Load<GameObject>("Image_ClearItem"), Resources.Load<GameObject>("Image_ClearItem").transform.localPosition, Quaternion.identity) as GameObject;
-		temp5.transform.SetParent(GameObject.Find("Mask_Data(Clone)").transform, false);
+		GameObject itemPanel = Instantiate(Resources.Load<GameObject>("Image_ClearItem"), Resources.Load<GameObject>("Image_ClearItem").transform.localPosition, Quaternion.identity) as GameObject;
+		itemPanel.transform.SetParent(GameObject.Find("Mask_Data(Clone)").transform, false);
 	}
 
 	private void updateLMFillFail(float ValueFill)
@@ -534,29 +526,29 @@ public class GameController : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.5f);
 		
-		GameObject temp4 = Instantiate(Resources.Load<GameObject>("Mask_Data"), Resources.Load<GameObject>("Mask_Data").transform.localPosition, Quaternion.identity) as GameObject;
-		temp4.transform.SetParent(GameObject.Find("ClearFailUI(Clone)").transform, false);
+		GameObject mask = Instantiate(Resources.Load<GameObject>("Mask_Data"), Resources.Load<GameObject>("Mask_Data").transform.localPosition, Quaternion.identity) as GameObject;
+		mask.transform.SetParent(GameObject.Find("ClearFailUI(Clone)").transform, false);
 		
-		GameObject temp5 = Instantiate(Resources.Load<GameObject>("Image_ClearFail"), Resources.Load<GameObject>("Image_ClearFail").transform.localPosition, Quaternion.identity) as GameObject;
-		temp5.transform.SetParent(GameObject.Find("Mask_Data(Clone)").transform, false);
+		GameObject failPanel = Instantiate(Resources.Load<GameObject>("Image_ClearFail"), Resources.Load<GameObject>("Image_ClearFail").transform.localPosition, Quaternion.identity) as GameObject;
+		failPanel.transform.SetParent(GameObject.Find("Mask_Data(Clone)").transform, false);
 
 		if (GameUIScript.Instance.FailedType == 1)
 		{
-			temp5.transform.FindChild("ClearText").GetComponent<Text>().text = "TOO MANY STUNT POINTS MISSED!";
+			failPanel.transform.FindChild("ClearText").GetComponent<Text>().text = "TOO MANY STUNT POINTS MISSED!";
 		}
 		else if(GameUIScript.Instance.FailedType == 2)
 		{
-			temp5.transform.FindChild("ClearText").GetComponent<Text>().text = "ALL THE LIFE LOST !";
+			failPanel.transform.FindChild("ClearText").GetComponent<Text>().text = "ALL THE LIFE LOST !";
 
 			if (TruckController.Instance.nowLife < -9f)
 			{
-				temp5.transform.FindChild("ClearText").GetComponent<Text>().text = "BUGGY CAR DESTROYED BY BOMB!";
+				failPanel.transform.FindChild("ClearText").GetComponent<Text>().text = "BUGGY CAR DESTROYED BY BOMB!";
 			}
 
 		}
 		else if(GameUIScript.Instance.FailedType == 3)
 		{
-			temp5.transform.FindChild("ClearText").GetComponent<Text>().text = "BUGGY CAR DESTROYED BY BOMB!";
+			failPanel.transform.FindChild("ClearText").GetComponent<Text>().text = "BUGGY CAR DESTROYED BY BOMB!";
 		}
 
 
@@ -638,7 +630,7 @@ public class GameController : MonoBehaviour {
 		Instance.GameMode = 1;
 
 		Instance.NextUIName = "Canvas_Truck";
-		Instance.g = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
+		Instance.PreviewTruck = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
 			new Vector3(-1, 1, 0), Quaternion.identity) as GameObject;
 		Instantiate(Resources.Load<GameObject>("TruckShowPlane"), new Vector3(-1, 0, 0), Quaternion.identity);
 
@@ -708,7 +700,7 @@ public class GameController : MonoBehaviour {
 		// The challenge garage uses a different canvas and centres the truck at x=0, where story
 		// mode puts it at x=-1.
 		Instance.NextUIName = "Canvas_TruckC";
-		Instance.g = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
+		Instance.PreviewTruck = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
 			new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
 		Instantiate(Resources.Load<GameObject>("TruckShowPlane"), new Vector3(0, 0, 0), Quaternion.identity);
 
@@ -829,7 +821,7 @@ public class GameController : MonoBehaviour {
 		LM.transform.SetParent(GameObject.Find(Instance.NextUIName + "(Clone)").transform, true);
 
 		Destroy(GameObject.Find("TruckShowPlane(Clone)"));
-		Destroy(Instance.g);
+		Destroy(Instance.PreviewTruck);
 		Destroy(b);
 	}
 
@@ -875,7 +867,7 @@ public class GameController : MonoBehaviour {
 		// spawned, so only one preview truck exists at a time.
 		if (Instance.TruckNum > 0)
 		{
-			Destroy(Instance.g);
+			Destroy(Instance.PreviewTruck);
 			Instance.TruckNum--;
 
 			CheckTruckLock();
@@ -895,7 +887,7 @@ public class GameController : MonoBehaviour {
 				v = new Vector3(0, 1, 0);
 			}
 
-			Instance.g = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
+			Instance.PreviewTruck = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
 				v, Quaternion.identity) as GameObject;
 		}
 
@@ -922,18 +914,18 @@ public class GameController : MonoBehaviour {
 	{
 		// The garage browses 3 trucks in story mode and 4 in challenge mode, even though
 		// TruckNumMax is 4 in both.
-		int XX = 3;
+		int truckCount = 3;
 		if(Instance.GameMode == 1)
 		{
-			XX = 3;
+			truckCount = 3;
 		}
 		if(Instance.GameMode == 2)
 		{
-			XX = 4;
+			truckCount = 4;
 		}
 
 		// The right arrow is disabled on the last truck available in the current mode.
-		if (Instance.TruckNum == XX - 1)
+		if (Instance.TruckNum == truckCount - 1)
 		{
 			GameObject.Find("Button_TruckR").GetComponent<Button>().interactable = false;
 		}
@@ -950,19 +942,19 @@ public class GameController : MonoBehaviour {
 
 	public void TruckR()
 	{
-		int XX = 3;
+		int truckCount = 3;
 		if(Instance.GameMode == 1)
 		{
-			XX = 3;
+			truckCount = 3;
 		}
 		if(Instance.GameMode == 2)
 		{
-			XX = 4;
+			truckCount = 4;
 		}
 
-		if (Instance.TruckNum < XX - 1)
+		if (Instance.TruckNum < truckCount - 1)
 		{
-			Destroy(Instance.g);
+			Destroy(Instance.PreviewTruck);
 			Instance.TruckNum++;
 
 			CheckTruckLock();
@@ -982,11 +974,11 @@ public class GameController : MonoBehaviour {
 				v = new Vector3(0, 1, 0);
 			}
 
-			Instance.g = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
+			Instance.PreviewTruck = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
 				v, Quaternion.identity) as GameObject;
 		}
 
-		if (Instance.TruckNum == XX - 1)
+		if (Instance.TruckNum == truckCount - 1)
 		{
 			GameObject.Find("Button_TruckR").GetComponent<Button>().interactable = false;
 		}
@@ -1024,7 +1016,7 @@ public class GameController : MonoBehaviour {
 			{
 				GameObject clone = (GameObject) GameObject.Instantiate(Resources.Load<GameObject>("Image_LevelSBG"),
 					Resources.Load<GameObject>("Image_LevelSBG").transform.position - new Vector3(0, 95*i, 0),
-					transform.rotation) as GameObject;
+					transform.rotation);
 				clone.transform.SetParent(GameObject.Find("LevelObj").transform, false);
 				clone.name += i + 1;
 				clone.GetComponent<LevelSelected>().Level = i + 1;
@@ -1047,16 +1039,16 @@ public class GameController : MonoBehaviour {
 				
 					// Counts items whose key has become 0, meaning collected. Example: 2 of 3
 					// collected shows "2/3".
-					float XX = 0;
+					float collectedItems = 0;
 					for(int j=1;j<=Resources.Load<GameObject>("MainData").GetComponent<MainData>().levelData[i].itemCount;j++)
 					{
 						if(PlayerPrefs.GetInt("Level"+(i+1)+"Item"+j) == 0)
 						{
-							XX++;
+							collectedItems++;
 						}
 					}
 					
-					clone.transform.FindChild("Image_LevelItem").FindChild("LevelItemNum").GetComponent<Text>().text = XX + "/" + Resources.Load<GameObject>("MainData").GetComponent<MainData>().levelData[i].itemCount;
+					clone.transform.FindChild("Image_LevelItem").FindChild("LevelItemNum").GetComponent<Text>().text = collectedItems + "/" + Resources.Load<GameObject>("MainData").GetComponent<MainData>().levelData[i].itemCount;
 
 					for (int a = 1; a <= PlayerPrefs.GetInt("Level" + (i+1) + "Star"); a++)
 					{
@@ -1265,25 +1257,25 @@ public class GameController : MonoBehaviour {
 		{
 			if (Instance.GameMode == 1)
 			{
-				GameObject rOLD = GameObject.Find("Canvas_GameUI(Clone)");
+				GameObject oldUI = GameObject.Find("Canvas_GameUI(Clone)");
 				// LM is detached before the old canvas is destroyed, so the loading image is not
 				// destroyed along with it.
 				Instance.LM.transform.SetParent(null, false);
-				Destroy(rOLD);
+				Destroy(oldUI);
 				
 				LoadLevel();
 			
 			}
 			else if (Instance.GameMode == 2)
 			{
-				GameObject rOLD = GameObject.Find("Canvas_GameUIChallenge(Clone)");
+				GameObject oldUI = GameObject.Find("Canvas_GameUIChallenge(Clone)");
 				Instance.LM.transform.SetParent(null, false);
-				Destroy(rOLD);
+				Destroy(oldUI);
 			}
 			
 			MasterAudio.StartPlaylist("Game");
 
-			GameObject rNew = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject newUI = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
 			Instantiate(Resources.Load<GameObject>("T"+Instance.TruckNum.ToString()),new Vector3(0,1,0),Quaternion.identity);
 			Instantiate(Resources.Load<GameObject>("Shadow"),new Vector3(0,1,0),Quaternion.identity);
 			if (Application.loadedLevelName == "Time3")
@@ -1293,17 +1285,17 @@ public class GameController : MonoBehaviour {
 
 			InitRoad ();
 
-			Instance.LM.transform.SetParent(rNew.transform, false);
+			Instance.LM.transform.SetParent(newUI.transform, false);
 		}
 		else if (f == 2)
 		{
-			GameObject rOLD = GameObject.Find("Canvas_GameUI(Clone)");
+			GameObject oldUI = GameObject.Find("Canvas_GameUI(Clone)");
 			Instance.LM.transform.SetParent(null, false);
-			Destroy(rOLD);
+			Destroy(oldUI);
 			
 			LoadLevel();
 
-			GameObject rNew = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject newUI = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
 			Instantiate(Resources.Load<GameObject>("T"+Instance.TruckNum.ToString()),new Vector3(0,1,0),Quaternion.identity);
 				Instantiate(Resources.Load<GameObject>("Shadow"),new Vector3(0,1,0),Quaternion.identity);
 			if (Application.loadedLevelName == "Time3")
@@ -1313,30 +1305,30 @@ public class GameController : MonoBehaviour {
 
 			InitRoad ();
 			
-			Instance.LM.transform.SetParent(rNew.transform, false);
+			Instance.LM.transform.SetParent(newUI.transform, false);
 		}
 		else if (f == 3)
 		{
 			if (Instance.GameMode == 1)
 			{
-				GameObject rOLD = GameObject.Find("Canvas_GameUI(Clone)");
+				GameObject oldUI = GameObject.Find("Canvas_GameUI(Clone)");
 				Instance.LM.transform.SetParent(null, false);
-				Destroy(rOLD);
+				Destroy(oldUI);
 			}
 			else if (Instance.GameMode == 2)
 			{
-				GameObject rOLD = GameObject.Find("Canvas_GameUIChallenge(Clone)");
+				GameObject oldUI = GameObject.Find("Canvas_GameUIChallenge(Clone)");
 				Instance.LM.transform.SetParent(null, false);
-				Destroy(rOLD);
+				Destroy(oldUI);
 			}
 
-			GameObject rNew = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject newUI = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
 			
 			MasterAudio.StartPlaylist("Cover");
 	
 			
 
-			Instance.LM.transform.SetParent(rNew.transform, false);
+			Instance.LM.transform.SetParent(newUI.transform, false);
 
 
 		}
@@ -1345,18 +1337,18 @@ public class GameController : MonoBehaviour {
 
 			if (Instance.GameMode == 1)
 			{
-				GameObject rOLD = GameObject.Find("Canvas_GameUI(Clone)");
+				GameObject oldUI = GameObject.Find("Canvas_GameUI(Clone)");
 				Instance.LM.transform.SetParent(null, false);
-				Destroy(rOLD);
+				Destroy(oldUI);
 			}
 			else if (Instance.GameMode == 2)
 			{
-				GameObject rOLD = GameObject.Find("Canvas_GameUIChallenge(Clone)");
+				GameObject oldUI = GameObject.Find("Canvas_GameUIChallenge(Clone)");
 				Instance.LM.transform.SetParent(null, false);
-				Destroy(rOLD);
+				Destroy(oldUI);
 			}
 
-			GameObject rNew = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject newUI = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
 			
 			Vector3 v = Vector3.zero;
 			if (Instance.GameMode == 1)
@@ -1370,7 +1362,7 @@ public class GameController : MonoBehaviour {
 			
 			MasterAudio.StartPlaylist("Cover");
 			
-			Instance.g = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
+			Instance.PreviewTruck = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
 				                       v, Quaternion.identity) as GameObject;
 			
 			GameObject.Find("Button_TruckOK").GetComponent<Button>().interactable = true;
@@ -1380,7 +1372,7 @@ public class GameController : MonoBehaviour {
 			GameObject.Find("TruckStar").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerStar") + "";
 			GameObject.Find("TruckItem").GetComponent<Text>().text = PlayerPrefs.GetInt("PlayerItem") + "";
 			
-			Instance.LM.transform.SetParent(rNew.transform, false);
+			Instance.LM.transform.SetParent(newUI.transform, false);
 			ChangeTruckStatusOfUI();
 			
 			(FindObjectOfType(typeof(ShopManager)) as ShopManager).CloseShopScreen();
@@ -1395,7 +1387,7 @@ public class GameController : MonoBehaviour {
 	{
 		MasterAudio.StartPlaylist("Game");
 		
-		GameObject WIN = (GameObject) Instantiate(Resources.Load<GameObject>("Level" + Instance.LevelNum),
+		Instantiate(Resources.Load<GameObject>("Level" + Instance.LevelNum),
 			new Vector3(0, 0, 0), Quaternion.identity);
 	}
 
@@ -1513,7 +1505,7 @@ public class GameController : MonoBehaviour {
 		// The ad is scheduled only after the new scene has loaded, unlike the other transitions.
 		Invoke("ShowAd", 0.2f);
 		
-		GameObject r = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject newUI = Instantiate(Resources.Load<GameObject>(Instance.NextUIName), Vector3.zero, Quaternion.identity) as GameObject;
 		
 		if (Application.loadedLevelName == "Time3")
 		{
@@ -1548,7 +1540,7 @@ public class GameController : MonoBehaviour {
 				v = new Vector3(0, 1, 0);
 			}
 
-			Instance.g = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
+			Instance.PreviewTruck = Instantiate(Resources.Load<GameObject>("Truck" + Instance.TruckNum),
 				v, Quaternion.identity) as GameObject;
 				
 			Instantiate(Resources.Load<GameObject>("TruckShowPlane"), v-new Vector3(0,1,0), Quaternion.identity);
@@ -1593,7 +1585,7 @@ public class GameController : MonoBehaviour {
 		}
 		
 		// worldPositionStays is true here, unlike the false used in OnClearLoadLevel.
-		LM.transform.SetParent(r.transform, true);
+		LM.transform.SetParent(newUI.transform, true);
 		
 		Destroy(b);
 		Instance.UINum = 0;
