@@ -66,9 +66,9 @@ public class HouseAd : MonoBehaviour {
             yield break;
         }
         
-        bannerurl = arr[1].ToString();
+        bannerurl = arr[1];
 
-        www = new WWW(arr[2].ToString());
+        www = new WWW(arr[2]);
         if (CurrentShowings.ContainsKey(www.url)){
             if (!CurrentShowings[www.url]){
                 CurrentShowings[www.url] = true;

@@ -33,11 +33,11 @@ public class LevelSelected : MonoBehaviour {
     {
         MasterAudio.PlaySound("Click");
         // The enabled Image marks the current selection, so tapping it again only plays the click.
-        if (transform.gameObject.transform.GetComponent<Image>().enabled )
+        if (transform.GetComponent<Image>().enabled )
         {
             return;
         }
-        else if (!transform.gameObject.transform.GetComponent<Image>().enabled)
+        else if (!transform.GetComponent<Image>().enabled)
         {
             if (GameController.Instance.OldSelectedLevel != null)
             {
@@ -45,8 +45,8 @@ public class LevelSelected : MonoBehaviour {
                 GameController.Instance.OldSelectedLevel.transform.FindChild("Image_LevelSPO").GetComponent<Image>().enabled = false;
                 GameController.Instance.OldSelectedLevel = gameObject;
             }
-            transform.gameObject.transform.GetComponent<Image>().enabled = true;
-            transform.gameObject.transform.FindChild("Image_LevelSPO").GetComponent<Image>().enabled = true;
+            transform.GetComponent<Image>().enabled = true;
+            transform.FindChild("Image_LevelSPO").GetComponent<Image>().enabled = true;
             if (GameController.Instance.GameMode == 1)
             {
                 // The level number is parsed from the object name after its first 21 characters.

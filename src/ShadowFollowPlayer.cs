@@ -5,15 +5,15 @@ using UnityEngine;
 /// </summary>
 public class ShadowFollowPlayer : MonoBehaviour {
 
-    private GameObject p;
+    private GameObject player;
 
 	// Use this for initialization
 	void Start () {
-        p = GameObject.FindGameObjectWithTag("Player");
+        player = GameObject.FindGameObjectWithTag("Player");
 	}
 	
 	// Update is called once per frame
 	void Update () {
-        transform.position = p.transform.position;
+        transform.position = player.transform.position;
 	}
 }

@@ -28,7 +28,6 @@ public class TimeScaleZeroAnime : MonoBehaviour
 
     public void gameStartAgain()
     {
-        GameObject go = GameObject.Find(GameController.Instance.NextUIName + "(Clone)");
         GameUIScript.Instance.isPause = false;
         GameUIScript.Instance.isPlay = true;
         Time.timeScale = 1;

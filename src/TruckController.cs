@@ -170,11 +170,11 @@ public class TruckController : MonoBehaviour {
 	void CheckTruckHeight()
 	{
 		RaycastHit2D[] hitOut=Physics2D.RaycastAll(transform.position,-Vector2.up);
-		foreach(RaycastHit2D cc in hitOut)
+		foreach(RaycastHit2D hit in hitOut)
 		{
-			if(cc.transform.tag=="Road")
+			if(hit.transform.tag=="Road")
 			{
-				playerHeight=transform.position.y-cc.point.y;
+				playerHeight=transform.position.y-hit.point.y;
 				break;
 			}
 		}
